@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Quit : SubMenu
+{
+	public override void OnClick()
+	{
+		Application.Quit ();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class RestartLevel : SubMenu {
+
+	public override void OnClick()
+	{
+		Game.Unpause();
+		Application.LoadLevel(Application.loadedLevel);
+	}
+}

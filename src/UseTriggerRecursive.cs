@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class UseTriggerRecursive : Use 
+{
+
+	public override void OnUse ()
+	{
+		// Starts from the hierarchy root so every Use under it fires, including siblings and
+		// parents.
+		RecursiveUse(transform.root);
+	}
+
+	void RecursiveUse(Transform t)
+	{
+		Use[] us = t.GetComponents<Use>();
+		foreach(Use u in us)
+		{
+			// Skips itself to avoid recursing back into this method.
+			if((Component)u != this)
+				u.OnUse();
+		}
+		foreach(Transform t1 in t)
+		{
+			RecursiveUse(t1);
+		}
+	}
+
+	public override void OnRemoveKey ()
+	{
+		RecursiveRemoveKey(transform.root);
+	}
+	
+	void RecursiveRemoveKey(Transform t)
+	{
+		Use[] us = t.GetComponents<Use>();
+		foreach(Use u in us)
+		{
+			if((Component)u != this)
+				u.OnRemoveKey();
+		}
+		foreach(Transform t1 in t)
+		{
+			RecursiveRemoveKey(t1);
+		}
+	}
+}

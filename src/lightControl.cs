@@ -1,0 +1,163 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class lightControl : MonoBehaviour {
+public List<Crystal> enabledCrystals = new List<Crystal>();
+public int numLightsEnabled;
+public List<Room> currentRooms = new List<Room>();
+Room[] allRooms;
+Crystal[] allCrystals;
+
+// Use this for initialization
+	void Start () {
+		allRooms = FindObjectsOfType (typeof(Room)) as Room[];
+		allCrystals = FindObjectsOfType (typeof(Crystal)) as Crystal[];
+		// Auto-selecting crystals work out their rooms; the rest start dark.
+		foreach(Crystal crystal in allCrystals)
+		{
+			if(crystal.autoSelectRooms == true)
+			{
+				crystal.updateRooms();
+			}
+			else{
+				turnOff(crystal);
+			}
+		}
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		Vector3 pos = transform.position;
+		List<Room> temp_currentRooms = new List<Room>();
+		
+		
+		//figure out which rooms I'm currently in
+		foreach(Room aRoom in allRooms)
+		{
+			if(aRoom.insideRoom(pos))
+			{
+				temp_currentRooms.Add(aRoom);
+			}
+		}
+		// Compares references, and a fresh list is built every frame, so this branch never runs
+		// and the else branch always does.
+		if(temp_currentRooms == currentRooms)
+		{
+			print ("nothing's changed");
+		}
+		else{	
+			//delete the rooms you're not in currently
+			List<Room> deleteRoomList = new List<Room>();
+			foreach(Room oldRoom in currentRooms)
+			{
+				if(!temp_currentRooms.Contains(oldRoom))
+					deleteRoomList.Add(oldRoom);
+			}
+			
+			//collect the rooms you're going into
+			List<Room> turnOnRoomList = new List<Room>();
+			foreach(Room theTempRoom in temp_currentRooms)
+			{
+				if(!currentRooms.Contains(theTempRoom))
+					turnOnRoomList.Add(theTempRoom);
+			}
+			
+			//add new crystals to the candidates
+			List<Crystal> crystalsInCurrentRooms = new List<Crystal>();
+			foreach(Room temp_tempRoom in temp_currentRooms)
+			{
+				List<Crystal> tempList2 = temp_tempRoom.GetCrystals();
+				crystalsInCurrentRooms.InsertRange(crystalsInCurrentRooms.Count, tempList2);
+			}
+			
+			List<Crystal> crystalsInDeletedRooms = new List<Crystal>();
+			foreach(Room theDeletedRoom in deleteRoomList)
+			{
+				List<Crystal> tempList3 = theDeletedRoom.GetCrystals();
+				crystalsInDeletedRooms.InsertRange(crystalsInDeletedRooms.Count, tempList3);
+			}
+			
+			//check within crystals for candidates
+			foreach(Crystal candidates in crystalsInCurrentRooms)
+			{
+				// Crystals shared by an old and a current room stay on.
+				if(crystalsInDeletedRooms.Contains(candidates))
+				{
+					crystalsInDeletedRooms.Remove(candidates);
+				}
+			}
+			
+			
+			//toggle appropriate crystals
+			
+			foreach(Crystal crystal3 in crystalsInCurrentRooms)
+			{
+				turnOn(crystal3);
+			}
+			
+			// turnOff re-enables crystals that belong to no room.
+			foreach(Crystal crystal4 in crystalsInDeletedRooms)
+			{
+				turnOff(crystal4);
+			}
+			
+		
+						
+			//forget the oldRooms and set the oldRooms to currentRooms
+			currentRooms = temp_currentRooms;
+			countLightsOn();
+		}
+		
+		
+	}
+	/// <summary>
+	/// A crystal counts as on if any child light is enabled.
+	/// </summary>
+	void countLightsOn()
+	{
+		int lightsOnCount = 0;
+		enabledCrystals.Clear();
+		foreach(Crystal crystal in allCrystals)
+		{
+			bool foundEnabled = false;
+			Light[] allLights = crystal.GetComponentsInChildren<Light>();
+			foreach(Light light in allLights){
+				if(light.enabled){
+					foundEnabled = true;
+				}
+			}
+			if(foundEnabled)
+			{
+				enabledCrystals.Add(crystal);
+				lightsOnCount += 1;
+			}
+		}
+		numLightsEnabled = lightsOnCount;
+	}
+	public void turnOff(Crystal crystal)
+	{
+		// Crystals with no rooms are kept lit at all times.
+		if(crystal.inRooms.Length == 0)
+		{
+			turnOn(crystal);
+		}
+		else
+		{
+			Light[] lights1 = crystal.GetComponentsInChildren<Light>();
+			foreach(Light light1 in lights1){
+				light1.enabled = false;
+			}
+		}
+			
+	}
+	public void turnOn(Crystal crystal)
+	{
+		Light[] lights2 = crystal.GetComponentsInChildren<Light>();
+		foreach(Light light2 in lights2){
+			light2.enabled = true;
+		}
+			
+	}
+	
+}
