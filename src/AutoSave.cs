@@ -25,7 +25,7 @@ public class AutoSave : SavableObject {
 	/// Stores one_shot under "used"; ReadXmlContent reads the first following "used" element back.
 	/// </summary>
 	public override void WriteXMLContent(XmlWriter writer){
-		writer.WriteElementString("used", one_shot.ToString());
+		writer.WriteElementString("used", XmlConvert.ToString(one_shot));
 		writer.WriteWhitespace("\n");
 	}
 

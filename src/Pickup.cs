@@ -114,7 +114,7 @@ public class Pickup : SavableObject {
 	
 	public override void ReadXmlContent(XmlReader reader){
 		// No held element means nothing was carried when saved.
-		bool exists = reader.ReadToFollowing("held");
+		bool exists = reader.ReadToNextSibling("held");
 		if(!exists){return;}
 		int uid = reader.ReadElementContentAsInt();
 		SavableObject[] objects = FindObjectsOfType(typeof(SavableObject)) as SavableObject[];

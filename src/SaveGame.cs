@@ -43,7 +43,6 @@ public class SaveGame : ScriptableObject {
         writer.WriteWhitespace("\n");
 
         writer.WriteEndDocument();
-        writer.WriteWhitespace("\n");
 
         writer.Close();
     }

@@ -19,13 +19,13 @@ public class SoundTrigger : SavableObject {
     }
 
     public override void WriteXMLContent(XmlWriter writer) {
-        writer.WriteElementString("played", played.ToString());
+        writer.WriteElementString("played", XmlConvert.ToString(played));
         writer.WriteWhitespace("\n");
     }
 
     public override void ReadXmlContent(XmlReader reader) {
         reader.ReadToFollowing("played");
-        // Reads the "True"/"False" text that bool.ToString wrote.
+        // Reads the "true"/"false" text that XmlConvert.ToString wrote.
         played = reader.ReadElementContentAsBoolean();
     }
 }

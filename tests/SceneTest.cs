@@ -1,15 +1,18 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-// The one scene-building helper: each test starts from an empty scene in an empty folder and does the
+// The one scene-building helper: each test starts from an empty scene in an emptied folder and does the
 // engine's part through the Host API.
 public abstract class SceneTest {
 	protected SceneTest() {
 		Host.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "scene-test-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "scene-tests");
+		if (Directory.Exists(dir))
+			Directory.Delete(dir, true);
 		Directory.CreateDirectory(dir);
 		Directory.SetCurrentDirectory(dir);
 	}
@@ -46,6 +49,11 @@ public abstract class SceneTest {
 			Child(p, n, Vector3.zero, typeof(AudioSource));
 		return p;
 	}
+
+	// The camera's look, which pitches.
+	protected static MouseLook Pitch(GameObject player) { return player.transform.GetComponentInChildren<Camera>().GetComponent<MouseLook>(); }
+
+	protected static bool Shows(string start) { return Host.Shown.Any(s => s.StartsWith(start)); }
 
 	protected static AudioClip Clip(float seconds) { return AudioClip.Create("clip", (int)(seconds * 1000), 1, 1000, false); }
 }
