@@ -12,6 +12,7 @@ public class MainMenu : MonoBehaviour {
 	
 	int selected = -1;
 	Vector2 scrollPosition;
+	string saveName = "";
 	
 	public menuPage currentPage;
 	
@@ -30,6 +31,8 @@ public class MainMenu : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		resume ();
+		settings.loadSettings();
+		settings.applyAll(character);
 	}	
 	
 	// Update is called once per frame
@@ -92,7 +95,13 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	void saveGameMenu() {
-		
+		GUI.Box (new Rect (10, 10, 170, 100), "Save Level");
+		saveName = GUI.TextField (new Rect (20, 40, 150, 20), saveName);
+		if (GUI.Button (new Rect (20, 70, 80, 20), "Save")) {
+			ScriptableObject.CreateInstance<SaveGame> ().save (saveName);
+			resume();
+			currentPage = menuPage.None;
+		}
 	}
 	
 	void loadGameMenu() {
@@ -102,7 +111,7 @@ public class MainMenu : MonoBehaviour {
 		int count = 0;
 		foreach(var s in saves) {
 			var position = s;
-			position = position.Replace("saves\\", string.Empty);
+			position = position.Replace("saves" + System.IO.Path.DirectorySeparatorChar, string.Empty);
 			position = position.Replace(".save.txt", string.Empty);
 			
 			stringer[count++] = position;
@@ -142,7 +151,7 @@ public class MainMenu : MonoBehaviour {
 		
 		count++;
 		if (GUI.Button (new Rect (20, 10 + count * 30,  80,  22), "Settings")) {
-
+			currentPage = menuPage.Settings;
 		}
 		
 		count++;
