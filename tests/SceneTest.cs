@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -54,6 +55,10 @@ public abstract class SceneTest {
 	protected static MouseLook Pitch(GameObject player) { return player.transform.GetComponentInChildren<Camera>().GetComponent<MouseLook>(); }
 
 	protected static bool Shows(string start) { return Host.Shown.Any(s => s.StartsWith(start)); }
+
+	protected static void Near(Vector3 expected, Vector3 actual, float within = 0.01f) {
+		Assert.True(Vector3.Distance(expected, actual) < within, "expected " + expected + ", got " + actual);
+	}
 
 	protected static AudioClip Clip(float seconds) { return AudioClip.Create("clip", (int)(seconds * 1000), 1, 1000, false); }
 }
