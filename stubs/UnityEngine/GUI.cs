@@ -82,7 +82,7 @@ namespace UnityEngine {
 
 		// The first control of the frame with the clicked text takes the click.
 		static bool Clicked(string text) {
-			if (click != text)
+			if (click == null || click != text)
 				return false;
 			click = null;
 			return true;
