@@ -151,7 +151,8 @@ namespace UnityEngine {
 		// The colliders whose bounds come within the radius.
 		public static Collider[] OverlapSphere(Vector3 center, float radius) {
 			return Colliders().Where(c => {
-				Vector3 lo = c.bounds.min, hi = c.bounds.max;
+				Bounds b = c.bounds;
+				Vector3 lo = b.min, hi = b.max;
 				var p = new Vector3(Mathf.Clamp(center.x, lo.x, hi.x), Mathf.Clamp(center.y, lo.y, hi.y), Mathf.Clamp(center.z, lo.z, hi.z));
 				return Vector3.Distance(p, center) <= radius;
 			}).ToArray();
