@@ -32,7 +32,7 @@ public class Credits : MonoBehaviour {
 				l.intensity -= l.intensity *0.1f;
 			}
 			if (Time.time > startShowing + showTime &&
-			    fade.Faded())
+			    fade.Solid())
 				Application.LoadLevel("main_menu");
 		} else {
 			loc.y += speed;

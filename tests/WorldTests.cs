@@ -264,17 +264,24 @@ public class WorldTests : SceneTest {
 	}
 
 	[Fact]
-	public void TheCreditsRiseShowTheLogoAndReturnToTheMainMenu() {
-		Make("lamp", Vector3.zero, typeof(Light));
-		Credits credits = Make("logo", new Vector3(0, -10, 0), typeof(Credits), typeof(FadeInOut)).GetComponent<Credits>();
-		credits.logo = true;
-		credits.speed = 0.5f;
-		Host.Frame(10);
-		Assert.Equal(-5, credits.transform.position.y);
-		Host.Frame(150);
-		Assert.Null(Application.loadedLevelName);
-		Host.Frame(20);
-		Assert.Equal("main_menu", Application.loadedLevelName);
+	public void TheCreditsRiseShowTheLogoAndFadeToTheMainMenu() {
+		foreach (float show in new[] { 3f, 1f }) {
+			Host.Reset();
+			Light lamp = Make("lamp", Vector3.zero, typeof(Light)).GetComponent<Light>();
+			Credits credits = Make("logo", new Vector3(0, -10, 0), typeof(Credits), typeof(FadeInOut)).GetComponent<Credits>();
+			credits.logo = true;
+			credits.speed = 0.5f;
+			credits.showTime = show;
+			Host.Frame(10);
+			Assert.Equal(-5, credits.transform.position.y);
+			// Risen after 20 steps, the logo shows, then the fade-out takes up to 2 s.
+			Host.Frame(20 + (int)(show * 50) + 40);
+			Assert.Null(Application.loadedLevelName);
+			Assert.InRange(credits.GetComponent<FadeInOut>().alpha, 0.3f, 0.99f);
+			Assert.InRange(lamp.intensity, 1e-6f, 0.1f);
+			Host.Frame(60);
+			Assert.Equal("main_menu", Application.loadedLevelName);
+		}
 	}
 
 	[Fact]
