@@ -9,11 +9,11 @@ public class UseScale : Use
 
 	public override void OnUse ()
 	{
-		// A use mid-scale reverses, and the remaining amount grows by what was left.
+		// A use mid-scale reverses, and the remaining amount is what was already scaled.
 		if(left>0)
 			scale_speed = -scale_speed;
 		
-		left = scale_amount + left;
+		left = scale_amount - left;
 
 		scaling = true;
 	}

@@ -37,7 +37,7 @@ public class UseTests : SceneTest {
 		UseMoveMultiple multiple = Use<UseMoveMultiple>("lever", Vector3.zero);
 		multiple.targets = new[] { Make("a", Vector3.zero).transform, Make("b", Vector3.right).transform };
 		UseScale scale = Use<UseScale>("grower", Vector3.zero);
-		scale.scale_speed = 0.1f;
+		scale.scale_speed = 0.25f;
 		move.OnUse();
 		multiple.OnUse();
 		scale.OnUse();
@@ -53,6 +53,15 @@ public class UseTests : SceneTest {
 		scale.OnUse();
 		Host.Frame(30);
 		Near(Vector3.one, scale.transform.localScale);
+		scale.OnUse();
+		Host.Frame(2);
+		Near(Vector3.one * 1.5f, scale.transform.localScale);
+		scale.OnUse();
+		Host.Frame(30);
+		Near(Vector3.one, scale.transform.localScale);
+		scale.OnUse();
+		Host.Frame(30);
+		Near(Vector3.one * 3, scale.transform.localScale);
 	}
 
 	[Fact]
