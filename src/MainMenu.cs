@@ -105,6 +105,7 @@ public class MainMenu : MonoBehaviour {
 	}
 	
 	void loadGameMenu() {
+		System.IO.Directory.CreateDirectory("saves");
 		var saves = System.IO.Directory.GetFiles("saves");
 		var stringer = new string[saves.Length];
 		

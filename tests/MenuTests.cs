@@ -158,6 +158,9 @@ public class MenuTests : SceneTest {
 	public void SaveAndLoadPagesWriteAndReadBackASave() {
 		GameObject p = Level();
 		Escape();
+		Click("Load");
+		Assert.True(Shows("Load Level"));
+		Escape();
 		Click("Save");
 		Host.Type("first");
 		Click("Save");
