@@ -287,6 +287,7 @@ public class MainMenu : MonoBehaviour {
 		character.GetComponent<Pickup>().enabled = true;
 		paused = false;
 		AudioListener.pause = false;
+		AudioListener.volume = 1;
 		Screen.lockCursor = true;
 		currentPage = menuPage.None;
 	}

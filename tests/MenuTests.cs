@@ -175,7 +175,7 @@ public class MenuTests : SceneTest {
 	}
 
 	[Fact]
-	public void EatenByGruesOutranksGameOverWhichOutranksTheEndOfTheLevel() {
+	public void EatenByGruesOutranksGameOverWhichOutranksTheEndOfTheLevelAndTheNextLevelHasSound() {
 		GameObject p = Level();
 		MainMenu menu = GameObject.Find("Menus").GetComponent<MainMenu>();
 		menu.endgame = true;
@@ -185,8 +185,14 @@ public class MenuTests : SceneTest {
 		p.GetComponent<Health>().health = 0;
 		Host.Frame();
 		Assert.True(Shows("GAME OVER") && !Shows("Well Done!"));
+		Assert.Equal(0, AudioListener.volume);
 		menu.eaten = true;
 		Host.Frame();
 		Assert.True(Shows("You where in the dark") && !Shows("GAME OVER"));
+		Host.Levels = new List<string> { "chasm_1" };
+		Host.BuildLevel = n => { Player(Vector3.up); Make("Menus", Vector3.zero, typeof(MainMenu), typeof(debugGUI)); };
+		Escape();
+		Click("restart", 2);
+		Assert.True(AudioListener.volume == 1 && !AudioListener.pause && Time.timeScale == 1);
 	}
 }
