@@ -15,8 +15,7 @@ public class Death : Crystal {
 
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	void FixedUpdate () {
 		CrystalUpdate(current, max);
 		if(characterWithinRange()){
 			if(current > 0 && healthscript.health > 0){
