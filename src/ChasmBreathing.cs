@@ -51,6 +51,7 @@ public class ChasmBreathing : MonoBehaviour {
 				if (next_suff < suff.Length-1)
 					next_suff++;
 			}
+			next_recover = 0;
 		} else if (recovering){
 			if (!audio.isPlaying){
 				audio.clip = recover[next_recover];

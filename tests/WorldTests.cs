@@ -158,6 +158,17 @@ public class WorldTests : SceneTest {
 		}
 		Assert.Equal(new[] { breath.suff[0], breath.suff[1], breath.suff[2], breath.suff[2], breath.recover[0], breath.recover[1] }, heard);
 		Assert.Equal(breath.breathing[0], breath.audio.clip);
+		// Suffocating again just as the last recovery clip starts, then recovering, starts the recovery over.
+		breath.Suffocate(true);
+		Host.Frame(60);
+		breath.Suffocate(false);
+		for (int i = 0; i < 200 && breath.audio.clip != breath.recover[1]; i++)
+			Host.Frame();
+		breath.Suffocate(true);
+		Host.Frame(60);
+		breath.Suffocate(false);
+		Host.Frame(50);
+		Assert.Equal(breath.recover[0], breath.audio.clip);
 	}
 
 	[Fact]
