@@ -71,7 +71,6 @@ public class Health : MonoBehaviour {
 				return;
 			}
 		}
-		colliding = false;
 	}
 	
 	void OnTriggerStay(Collider c) {

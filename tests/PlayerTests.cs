@@ -116,6 +116,13 @@ public class PlayerTests : SceneTest {
 		Host.Frame(100);
 		Assert.Equal(30, h.health, 0);
 		Assert.True(h.injured);
+		// A wall touched while landing leaves the ground contact standing.
+		h.health = 100;
+		Make("wall", new Vector3(0.9f, 5, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(1, 20, 4);
+		p.transform.position = new Vector3(0, 11.5f, 0);
+		Host.Frame(100);
+		Assert.Equal(65, h.health, 0);
+		Assert.False(h.in_air);
 	}
 
 	[Fact]
