@@ -113,6 +113,7 @@ public class Pickup : SavableObject {
 	}
 	
 	public override void ReadXmlContent(XmlReader reader){
+		Drop();
 		// No held element means nothing was carried when saved.
 		bool exists = reader.ReadToNextSibling("held");
 		if(!exists){return;}

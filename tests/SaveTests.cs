@@ -40,14 +40,23 @@ public class SaveTests : SceneTest {
 	}
 
 	[Fact]
-	public void AHeldObjectIsHeldAgainAfterALoad() {
+	public void AfterALoadTheHandsHoldWhatTheSaveHeld() {
 		GameObject[] s = Build();
+		ScriptableObject.CreateInstance<SaveGame>().save("empty");
 		s[0].GetComponent<Pickup>().Hold(s[1].transform);
 		ScriptableObject.CreateInstance<SaveGame>().save("held");
 		Host.Reset();
 		s = Build();
+		Pickup hands = s[0].GetComponent<Pickup>();
+		GameObject other = Make("Other", new Vector3(-2, 1, 0), typeof(Rigidbody), typeof(BoxCollider));
+		hands.Hold(other.transform);
 		ScriptableObject.CreateInstance<SaveGame>().load("held");
-		Assert.Equal(s[1].transform, s[0].GetComponent<Pickup>().held);
+		Assert.Equal(s[1].transform, hands.held);
+		Assert.True(other.transform.parent == null && !other.transform.collider.isTrigger && other.transform.localScale == Vector3.one);
+		ScriptableObject.CreateInstance<SaveGame>().load("empty");
+		Assert.Null(hands.held);
+		Assert.True(s[1].transform.parent == null && !s[1].transform.collider.isTrigger && !s[1].transform.rigidbody.isKinematic);
+		Assert.Equal(Vector3.one, s[1].transform.localScale);
 	}
 
 	[Fact]
