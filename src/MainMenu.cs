@@ -49,7 +49,7 @@ public class MainMenu : MonoBehaviour {
 		if (currentPage == menuPage.None) {
 			Screen.lockCursor = settings.hideMouse;
 			Screen.showCursor = !settings.hideMouse;
-			if (paused)
+			if (paused && !eaten && !endgame && healthMeter.health >= 0.001f)
 				resume ();
 		} else {
 			Screen.showCursor = true;

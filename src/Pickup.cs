@@ -104,8 +104,9 @@ public class Pickup : SavableObject {
 	
 	public override void WriteXMLContent(XmlWriter writer){
 		if(held != null){
-			// Saves the uid of the first SavableObject on or under the held object.
+			// Saves the uid of the first SavableObject on or under the held object, if there is one.
 			SavableObject thing = held.GetComponentInChildren(typeof(SavableObject)) as SavableObject;
+			if(thing == null){return;}
 			int uid = thing.uid;
 			writer.WriteElementString("held", uid.ToString());
 			writer.WriteWhitespace("\n");

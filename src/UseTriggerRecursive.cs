@@ -15,8 +15,8 @@ public class UseTriggerRecursive : Use
 		Use[] us = t.GetComponents<Use>();
 		foreach(Use u in us)
 		{
-			// Skips itself to avoid recursing back into this method.
-			if((Component)u != this)
+			// Skips itself and every other recursive trigger, which would fire the same tree back.
+			if(!(u is UseTriggerRecursive))
 				u.OnUse();
 		}
 		foreach(Transform t1 in t)
@@ -35,7 +35,7 @@ public class UseTriggerRecursive : Use
 		Use[] us = t.GetComponents<Use>();
 		foreach(Use u in us)
 		{
-			if((Component)u != this)
+			if(!(u is UseTriggerRecursive))
 				u.OnRemoveKey();
 		}
 		foreach(Transform t1 in t)

@@ -18,13 +18,13 @@ public class deathPlane : MonoBehaviour {
 	//other gameObjects in challege are deleted
 	void OnTriggerEnter (Collider other){
 	
-		// The player is identified by its collider type being a CapsuleCollider.
+		// The player is identified by its collider type being a CapsuleCollider on the player found at start.
 		string name = other.GetType().ToString();
 		string test = "UnityEngine.CapsuleCollider";
 		//change if collision object is FPS Player
-		if(name == test){
+		if(name == test && other.gameObject == character.gameObject){
 		Health healthMeter = character.GetComponent<Health>(); 
-		// Zero health kills the player found at start, whichever capsule collider entered.
+		// Zero health kills the player.
 		healthMeter.health = 0;
 		}
 		//destroy garbage pieces

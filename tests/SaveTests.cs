@@ -50,6 +50,7 @@ public class SaveTests : SceneTest {
 		Pickup hands = s[0].GetComponent<Pickup>();
 		GameObject other = Make("Other", new Vector3(-2, 1, 0), typeof(Rigidbody), typeof(BoxCollider));
 		hands.Hold(other.transform);
+		ScriptableObject.CreateInstance<SaveGame>().save("other");
 		ScriptableObject.CreateInstance<SaveGame>().load("held");
 		Assert.Equal(s[1].transform, hands.held);
 		Assert.True(other.transform.parent == null && !other.transform.collider.isTrigger && other.transform.localScale == Vector3.one);

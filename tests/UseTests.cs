@@ -107,6 +107,7 @@ public class UseTests : SceneTest {
 		Assert.Equal(0, others[1].left);
 
 		UseTriggerRecursive all = Child(others[1].gameObject, "r", Vector3.zero, typeof(UseTriggerRecursive)).GetComponent<UseTriggerRecursive>();
+		all.gameObject.AddComponent<UseTriggerRecursive>();
 		all.OnUse();
 		Assert.True(others[1].left > 2.9f);
 
