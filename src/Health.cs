@@ -153,8 +153,8 @@ public class Health : MonoBehaviour {
         }else if(injured){
             audio.clip = hurtWalk;
             audio.volume = 1;
-            // Play restarts the heartbeat on every step while injured.
-            if(!AudioListener.pause && heartbeat) {
+            // The heartbeat plays again each time it ends while injured.
+            if(!AudioListener.pause && heartbeat && !heartbeat.isPlaying) {
                 heartbeat.Play();
             }
 		}else {

@@ -25,7 +25,7 @@ public class UseMoveToTransform : Use
 			{
 				Vector3 move_vector = (target.position-transform.position);				
 
-				move_vector = move_vector.normalized * move_speed;
+				move_vector = move_vector.normalized * Mathf.Min(move_speed, move_vector.magnitude);
 				transform.position += move_vector;
 				move_length -= move_speed;
 			}

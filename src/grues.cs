@@ -39,7 +39,6 @@ public class grues : MonoBehaviour
 			var p2 = l.transform.position;
 			float dist = Vector3.Distance(p, p2);
 			if (l.enabled && dist < l.range) {
-				isDark = false;
 				alreadyInTheLight = true;
 				break;
 			}
@@ -54,7 +53,7 @@ public class grues : MonoBehaviour
 				if (dist < 0.1f) {
 					dist = 0.1f;
 				}
-				if (!Physics.Raycast(p, dir, dist)) {
+				if (l.enabled && Vector3.Distance(p, p2) < l.range && !Physics.Raycast(p, dir, dist)) {
 					isDark = false;
 					break;
 				}

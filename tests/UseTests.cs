@@ -84,7 +84,7 @@ public class UseTests : SceneTest {
 		Assert.Equal(Quaternion.AngleAxis(80, Vector3.up), rotate.transform.rotation);
 
 		UseMoveToTransform mover = Use<UseMoveToTransform>("throne", Vector3.zero);
-		mover.target = Make("spot", new Vector3(1, 0, 0)).transform;
+		mover.target = Make("spot", new Vector3(1.1f, 0, 0)).transform;
 		mover.target.rotation = Quaternion.AngleAxis(90, Vector3.up);
 		mover.OnUse();
 		Host.Frame(600);

@@ -191,6 +191,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Clamp(float f, float min, float max) { return Math.Min(Math.Max(f, min), max); }
