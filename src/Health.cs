@@ -133,9 +133,9 @@ public class Health : MonoBehaviour {
                 in_air = true;
                 start_pos = transform.position.y;
             }
-            if(transform.position.y > start_pos) {
-                start_pos = transform.position.y;
-            }
+        }
+        if(transform.position.y > start_pos) {
+            start_pos = transform.position.y;
         }
         
         if(health < injuredthreshold && !injured) {

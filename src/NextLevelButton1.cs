@@ -61,9 +61,9 @@ public class NextLevelButton1 : MonoBehaviour {
 			GUILayout.Label(journalText, myStyle);
 		}
 		else{
-			// Keeps the image's proportions, e.g. 800x400 at width 738 gives height 369.
+			// Keeps the image's proportions, e.g. 800x400 at width 708 (the page's 738 less 30) gives height 354.
 			float aspect = (float)journalImage.width / (float)journalImage.height;
-			GUILayout.Label(journalImage, myStyle, GUILayout.Width(paper.width-30), GUILayout.Height(paper.width / aspect));
+			GUILayout.Label(journalImage, myStyle, GUILayout.Width(paper.width-30), GUILayout.Height((paper.width-30) / aspect));
 		}
 		
 

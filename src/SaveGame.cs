@@ -22,7 +22,7 @@ public class SaveGame : ScriptableObject {
 
         File.Delete(saveFilePath);
 
-        XmlWriter writer = XmlWriter.Create(saveFilePath);
+        using XmlWriter writer = XmlWriter.Create(saveFilePath);
 
         writer.WriteStartDocument();
         writer.WriteWhitespace("\n");

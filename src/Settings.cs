@@ -46,7 +46,7 @@ public class Settings : ISerializable {
 		}
 			
 		XmlSerializer x = new XmlSerializer(typeof(Settings));
-		Stream reader = File.OpenRead("settings.txt");
+		using Stream reader = File.OpenRead("settings.txt");
 		var loaded = x.Deserialize(reader) as Settings;
 		reader.Close ();
 		
