@@ -32,8 +32,8 @@ public class Decay : MonoBehaviour {
 			Amplifier amp = transform.GetComponent<Amplifier>();
 			if(amp){amp.enabled = false;}
 			// Forces the player to drop what it is holding when the object expires.
-			Pickup pie = FindObjectOfType(typeof(Pickup)) as Pickup;
-			pie.Drop();
+			Pickup pickup = FindObjectOfType(typeof(Pickup)) as Pickup;
+			pickup.Drop();
 			enabled = false;
 		}
 	}

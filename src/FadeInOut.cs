@@ -7,14 +7,14 @@ public class FadeInOut : MonoBehaviour {
 	public float fade_time = 2;
 	public float alpha = 1;
 	
-	private float delta_time;
+	private float last_time;
 	
 	public Color c;
 	
 	public Texture black;
     public bool ignore_pause;
 	
-	private DateTime dt;
+	private DateTime last_date;
 
 	public bool Faded(){ return alpha <= 0;}
 	public bool Solid(){ return alpha >= 1;}
@@ -23,8 +23,8 @@ public class FadeInOut : MonoBehaviour {
 		c = Color.black;
 		// Both clocks are kept: DateTime goes on while Time.time is frozen by pause, which
 		// ignore_pause needs.
-		delta_time = Time.time;
-        dt = DateTime.Now;
+		last_time = Time.time;
+        last_date = DateTime.Now;
 	}
 	
 	void Update () {
@@ -32,20 +32,20 @@ public class FadeInOut : MonoBehaviour {
             if(ignore_pause) {
                 // Each frame adds elapsed time over fade_time, e.g. 0.02 s / 2 gives 0.01, so a
                 // full fade takes about fade_time.
-                alpha += (float)(DateTime.Now - dt).TotalSeconds / fade_time;
+                alpha += (float)(DateTime.Now - last_date).TotalSeconds / fade_time;
             }else {
-			    alpha += (Time.time - delta_time) / fade_time;
+			    alpha += (Time.time - last_time) / fade_time;
             }
 		}else if(!fade_out && !Faded()) {
             if(ignore_pause) {
-                alpha -= (float)(DateTime.Now - dt).TotalSeconds / fade_time;
+                alpha -= (float)(DateTime.Now - last_date).TotalSeconds / fade_time;
             }else {
-                alpha -= (Time.time - delta_time) / fade_time;
+                alpha -= (Time.time - last_time) / fade_time;
             }
 		}
 		
-		delta_time = Time.time;
-        dt = DateTime.Now;
+		last_time = Time.time;
+        last_date = DateTime.Now;
 		c.a = alpha;
 	}
 	

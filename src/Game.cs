@@ -48,9 +48,9 @@ public class Game : MonoBehaviour {
      foreach (T component in parent.GetComponents<T>())
          components.Add(component);
      
-     foreach (Transform transform in parent) {
+     foreach (Transform child in parent) {
  
-         List<T> childComponents = GetComponentsRecursive<T>(transform);
+         List<T> childComponents = GetComponentsRecursive<T>(child);
          foreach (T childComponent in childComponents)
              components.Add(childComponent);
      }

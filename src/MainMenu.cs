@@ -107,24 +107,24 @@ public class MainMenu : MonoBehaviour {
 	void loadGameMenu() {
 		System.IO.Directory.CreateDirectory("saves");
 		var saves = System.IO.Directory.GetFiles("saves");
-		var stringer = new string[saves.Length];
+		var saveNames = new string[saves.Length];
 		
 		int count = 0;
 		foreach(var s in saves) {
-			var position = s;
-			position = position.Replace("saves" + System.IO.Path.DirectorySeparatorChar, string.Empty);
-			position = position.Replace(".save.txt", string.Empty);
+			var entry = s;
+			entry = entry.Replace("saves" + System.IO.Path.DirectorySeparatorChar, string.Empty);
+			entry = entry.Replace(".save.txt", string.Empty);
 			
-			stringer[count++] = position;
+			saveNames[count++] = entry;
 		}
 		
 		GUI.Box (new Rect (10, 10, 170, 270), "Load Level");
 		scrollPosition = GUILayout.BeginScrollView(scrollPosition	, GUILayout.Width(150), GUILayout.Height(150));
-		selected = GUI.SelectionGrid (new Rect(20, 35, 100, 25 * stringer.Length), selected, stringer, 1);                   					
+		selected = GUI.SelectionGrid (new Rect(20, 35, 100, 25 * saveNames.Length), selected, saveNames, 1);                   					
 		GUILayout.EndScrollView ();								
 		if (selected != -1) {
 			var loader = ScriptableObject.CreateInstance<SaveGame> ();
-			loader.load (stringer[selected]);
+			loader.load (saveNames[selected]);
 			selected = -1;
 			resume();
 			currentPage = menuPage.None;
@@ -176,15 +176,15 @@ public class MainMenu : MonoBehaviour {
 		GUI.Box (new Rect (10, 10, 340, 100), "Debugging");
 		count++;
 		
-		var value = character.transform.position.ToString();
+		var position = character.transform.position.ToString();
 		
 		GUI.Label (new Rect (20, 10 + count * 30, 70, 20), "position:");
-		GUI.TextArea (new Rect (80, 10 + count * 30, 160, 20), value);
+		GUI.TextArea (new Rect (80, 10 + count * 30, 160, 20), position);
 		debuggui.showPosition = GUI.Toggle (new Rect (250, 10 + (count * 30), 240, 20), debuggui.showPosition, "always show");
 		count++;
 		
-		var value2 = "health:" + healthMeter.health.ToString();
-		GUI.Label (new Rect (20, 10 + count * 30, 70, 20), value2);
+		var healthString = "health:" + healthMeter.health.ToString();
+		GUI.Label (new Rect (20, 10 + count * 30, 70, 20), healthString);
 		debuggui.showHealth = GUI.Toggle (new Rect (250, 10 + (count * 30), 200, 20), debuggui.showHealth, "always show");
 		count++;
 	}

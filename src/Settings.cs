@@ -62,12 +62,12 @@ public class Settings : ISerializable {
 		Screen.fullScreen = fullscreen;
 		character.GetComponent<MouseLook>().sensitivityX = 15 * mouseSensitivity;
 		character.GetComponentInChildren<Camera>().GetComponent<MouseLook>().sensitivityY = 10 * mouseSensitivity;
-		var a = character.GetComponentInChildren<Camera>().GetComponent<MouseLook>().sensitivityY;
-		if (invertMouse  && a > 0) {
-			character.GetComponentInChildren<Camera>().GetComponent<MouseLook>().sensitivityY = -a;
+		var sensitivityY = character.GetComponentInChildren<Camera>().GetComponent<MouseLook>().sensitivityY;
+		if (invertMouse  && sensitivityY > 0) {
+			character.GetComponentInChildren<Camera>().GetComponent<MouseLook>().sensitivityY = -sensitivityY;
 		}
-		if (!invertMouse && a < 0) {
-			character.GetComponentInChildren<Camera>().GetComponent<MouseLook>().sensitivityY = -a;
+		if (!invertMouse && sensitivityY < 0) {
+			character.GetComponentInChildren<Camera>().GetComponent<MouseLook>().sensitivityY = -sensitivityY;
 		}
 	}
 }

@@ -52,8 +52,8 @@ public class Controls : SubMenu {
 	
 
 	void Start() {
-		MouseLook[] a = FindObjectsOfType(typeof(MouseLook)) as MouseLook[];
-		foreach (MouseLook m in a) {
+		MouseLook[] mouselooks = FindObjectsOfType(typeof(MouseLook)) as MouseLook[];
+		foreach (MouseLook m in mouselooks) {
 			if (m.name == "FPS") {
 				m.sensitivityX = 5 * PlayerPrefs.GetFloat("Sense", default_sense);
 			} else {
@@ -71,8 +71,8 @@ public class Controls : SubMenu {
 		right = Screen.width/2 + horiz_spacer / 2.0f;
 		spacer = parent.spacer / 2;
 				
-		var a = FindObjectsOfType(typeof(MouseLook)) as MouseLook[];
-		foreach (var m in a) {
+		var mouselooks = FindObjectsOfType(typeof(MouseLook)) as MouseLook[];
+		foreach (var m in mouselooks) {
 			if (m.name == "FPS") {
 				mouse_x = m;
 			} else {

@@ -19,9 +19,9 @@ public class UseTriggerRecursive : Use
 			if(!(u is UseTriggerRecursive))
 				u.OnUse();
 		}
-		foreach(Transform t1 in t)
+		foreach(Transform child in t)
 		{
-			RecursiveUse(t1);
+			RecursiveUse(child);
 		}
 	}
 
@@ -38,9 +38,9 @@ public class UseTriggerRecursive : Use
 			if(!(u is UseTriggerRecursive))
 				u.OnRemoveKey();
 		}
-		foreach(Transform t1 in t)
+		foreach(Transform child in t)
 		{
-			RecursiveRemoveKey(t1);
+			RecursiveRemoveKey(child);
 		}
 	}
 }

@@ -19,10 +19,10 @@ public class deathPlane : MonoBehaviour {
 	void OnTriggerEnter (Collider other){
 	
 		// The player is identified by its collider type being a CapsuleCollider on the player found at start.
-		string name = other.GetType().ToString();
-		string test = "UnityEngine.CapsuleCollider";
+		string colliderType = other.GetType().ToString();
+		string capsuleType = "UnityEngine.CapsuleCollider";
 		//change if collision object is FPS Player
-		if(name == test && other.gameObject == character.gameObject){
+		if(colliderType == capsuleType && other.gameObject == character.gameObject){
 		Health healthMeter = character.GetComponent<Health>(); 
 		// Zero health kills the player.
 		healthMeter.health = 0;

@@ -63,8 +63,8 @@ public class grues : MonoBehaviour
 		if (isDark) {
 		
 			float now = Time.time;
-			float nM = 0.75f; // not much
-			if (now - lastInTheLight > timeout + chomps * nM) {
+			float delayPerChomp = 0.75f;
+			if (now - lastInTheLight > timeout + chomps * delayPerChomp) {
 				var h = character.GetComponent<Health>();
 				h.health -= 25;
 				chomps++;

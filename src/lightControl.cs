@@ -65,41 +65,41 @@ Crystal[] allCrystals;
 			
 			//add new crystals to the candidates
 			List<Crystal> crystalsInCurrentRooms = new List<Crystal>();
-			foreach(Room temp_tempRoom in temp_currentRooms)
+			foreach(Room currentRoom in temp_currentRooms)
 			{
-				List<Crystal> tempList2 = temp_tempRoom.GetCrystals();
-				crystalsInCurrentRooms.InsertRange(crystalsInCurrentRooms.Count, tempList2);
+				List<Crystal> roomCrystals = currentRoom.GetCrystals();
+				crystalsInCurrentRooms.InsertRange(crystalsInCurrentRooms.Count, roomCrystals);
 			}
 			
 			List<Crystal> crystalsInDeletedRooms = new List<Crystal>();
 			foreach(Room theDeletedRoom in deleteRoomList)
 			{
-				List<Crystal> tempList3 = theDeletedRoom.GetCrystals();
-				crystalsInDeletedRooms.InsertRange(crystalsInDeletedRooms.Count, tempList3);
+				List<Crystal> deletedRoomCrystals = theDeletedRoom.GetCrystals();
+				crystalsInDeletedRooms.InsertRange(crystalsInDeletedRooms.Count, deletedRoomCrystals);
 			}
 			
 			//check within crystals for candidates
-			foreach(Crystal candidates in crystalsInCurrentRooms)
+			foreach(Crystal candidate in crystalsInCurrentRooms)
 			{
 				// Crystals shared by an old and a current room stay on.
-				if(crystalsInDeletedRooms.Contains(candidates))
+				if(crystalsInDeletedRooms.Contains(candidate))
 				{
-					crystalsInDeletedRooms.Remove(candidates);
+					crystalsInDeletedRooms.Remove(candidate);
 				}
 			}
 			
 			
 			//toggle appropriate crystals
 			
-			foreach(Crystal crystal3 in crystalsInCurrentRooms)
+			foreach(Crystal crystal in crystalsInCurrentRooms)
 			{
-				turnOn(crystal3);
+				turnOn(crystal);
 			}
 			
 			// turnOff re-enables crystals that belong to no room.
-			foreach(Crystal crystal4 in crystalsInDeletedRooms)
+			foreach(Crystal crystal in crystalsInDeletedRooms)
 			{
-				turnOff(crystal4);
+				turnOff(crystal);
 			}
 			
 		
@@ -144,18 +144,18 @@ Crystal[] allCrystals;
 		}
 		else
 		{
-			Light[] lights1 = crystal.GetComponentsInChildren<Light>();
-			foreach(Light light1 in lights1){
-				light1.enabled = false;
+			Light[] lights = crystal.GetComponentsInChildren<Light>();
+			foreach(Light light in lights){
+				light.enabled = false;
 			}
 		}
 			
 	}
 	public void turnOn(Crystal crystal)
 	{
-		Light[] lights2 = crystal.GetComponentsInChildren<Light>();
-		foreach(Light light2 in lights2){
-			light2.enabled = true;
+		Light[] lights = crystal.GetComponentsInChildren<Light>();
+		foreach(Light light in lights){
+			light.enabled = true;
 		}
 			
 	}
