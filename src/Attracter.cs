@@ -54,9 +54,7 @@ public class Attracter : Crystal {
 				dir += new Vector3(0, 0.2f, 0);
 					dir.Normalize();
 			}
-			if (force > 0)
-				dir *= actingForce;
-			else dir *= actingForce;
+			dir *= actingForce;
 			// On the ground the push is eight times stronger and horizontal only.
 			if (character.Grounded){
 				dir *= 8;

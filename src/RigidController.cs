@@ -58,8 +58,7 @@ public class RigidController : MonoBehaviour {
                 grounded = true;
             }
 
-            Vector3 normal = cp.normal;
-            if(normal.y <= 0.1 && cp.normal.y >= -0.1) {
+            if(cp.normal.y <= 0.1 && cp.normal.y >= -0.1) {
                 facefirst = true;
             }
         }
@@ -72,9 +71,7 @@ public class RigidController : MonoBehaviour {
     void OnCollisionExit(Collision c) {
         if(c != null && c.collider != null && c.collider.name == "ladder") {
             /* so you don't shoot off the top when stepping off a ladder */
-            float val;
-            val = rigidbody.velocity.y/movespeed;
-            rigidbody.velocity = new Vector3(rigidbody.velocity.x, val, rigidbody.velocity.z);
+            rigidbody.velocity = new Vector3(rigidbody.velocity.x, rigidbody.velocity.y/movespeed, rigidbody.velocity.z);
         }
 
 		// Only the helper for the platform being left is destroyed; other collisions leave it

@@ -34,7 +34,7 @@ public class Settings : ISerializable {
 		File.Delete ("settings.txt");
 		
 		XmlSerializer x = new XmlSerializer(typeof(Settings));
-		Stream writer = (Stream)File.OpenWrite("settings.txt");
+		Stream writer = File.OpenWrite("settings.txt");
 		x.Serialize(writer, this);
 		writer.Close ();	
 	}

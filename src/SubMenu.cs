@@ -66,7 +66,7 @@ public class Controls : SubMenu {
 	}
 
 	public override void OnClick() {
-		left = Screen.width/2 - 200;;
+		left = Screen.width/2 - 200;
 		width = parent.button_size + horiz_spacer / 2.0f;
 		right = Screen.width/2 + horiz_spacer / 2.0f;
 		spacer = parent.spacer / 2;
